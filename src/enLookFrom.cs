@@ -1,0 +1,12 @@
+namespace VertexShow
+{
+    public enum enLookFrom
+    {
+        Front,
+        Right,
+        Top,
+        Bottom,
+        Back,
+        Left
+    }
+}
