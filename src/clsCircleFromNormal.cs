@@ -27,7 +27,7 @@ namespace VertexShow
 
             // Stops before a full turn, so the last point is at 350 degrees and the first point is
             // not repeated.
-            for (endAngle = 0; endAngle < fullCircle; endAngle = endAngle + incAngle)
+            for (endAngle = 0; endAngle < fullCircle - incAngle / 2; endAngle = endAngle + incAngle)
             {
                 v1 = new Vertex();
                 v1.X = (origin.X) + (p2P.X * (float)Math.Cos(endAngle)) + (p2Per.X * (float)Math.Sin(endAngle));
