@@ -214,8 +214,9 @@ namespace VertexShow
                 foreach (int i in new[] { t.P0, t.P1, t.P2 })
                 {
                     Vertex v = form.vertices[i];
-                    Vertex n = v.Normal ?? new Vertex(0, 0, 1);
-                    GL.Normal3(n.X, n.Y, n.Z);
+                    // ComputeNormal keeps its normals with Z negated; turned back for the light.
+                    Vertex n = v.Normal ?? new Vertex(0, 0, -1);
+                    GL.Normal3(n.X, n.Y, -n.Z);
                     GL.TexCoord2(v.u, v.v);
                     GL.Vertex3(v.X, v.Y, v.Z);
                 }
@@ -246,7 +247,7 @@ namespace VertexShow
                     {
                         Vertex v = form.vertices[i];
                         Vertex n = v.Normal != null && v.Normal.Length > 0 ? v.Normal.Normalize() : new Vertex(0, 0, 1);
-                        data.AddRange(new[] { v.X, v.Y, v.Z, n.X, n.Y, n.Z, tangent.X, tangent.Y, tangent.Z, 1 });
+                        data.AddRange(new[] { v.X, v.Y, v.Z, n.X, n.Y, -n.Z, tangent.X, tangent.Y, tangent.Z, 1 });
                     }
                 }
                 normalsCount = form.triangles.Count * 3;
