@@ -27,7 +27,7 @@ namespace VertexShow
             GL.Rotate(rotation_z += 0.20, 0.0, 0.0, 1.0);
 
             GL.Begin(PrimitiveType.LineLoop);
-            GL.Color3(255, 0, 255);
+            GL.Color3((byte)255, (byte)0, (byte)255);
             GL.Vertex3(1, 1, -1);
             GL.Vertex3(1, -1, -1);
             GL.Vertex3(-1, -1, -1);
@@ -35,7 +35,7 @@ namespace VertexShow
             GL.End();
 
             GL.Begin(PrimitiveType.LineLoop);
-            GL.Color3(0, 255, 255);
+            GL.Color3((byte)0, (byte)255, (byte)255);
             GL.Vertex3(-1, -1, -1);
             GL.Vertex3(1, -1, -1);
             GL.Vertex3(1, -1, 1);
@@ -43,7 +43,7 @@ namespace VertexShow
             GL.End();
 
             GL.Begin(PrimitiveType.LineLoop);
-            GL.Color3(255, 255, 0);
+            GL.Color3((byte)255, (byte)255, (byte)0);
             GL.Vertex3(-1, 1, -1);
             GL.Vertex3(-1, -1, -1);
             GL.Vertex3(-1, -1, 1);
@@ -51,7 +51,7 @@ namespace VertexShow
             GL.End();
 
             GL.Begin(PrimitiveType.LineLoop);
-            GL.Color3(0, 0, 255);
+            GL.Color3((byte)0, (byte)0, (byte)255);
             GL.Vertex3(1, 1, 1);
             GL.Vertex3(1, -1, 1);
             GL.Vertex3(1, -1, -1);
@@ -59,7 +59,7 @@ namespace VertexShow
             GL.End();
 
             GL.Begin(PrimitiveType.LineLoop);
-            GL.Color3(0, 255, 0);
+            GL.Color3((byte)0, (byte)255, (byte)0);
             GL.Vertex3(-1, 1, -1);
             GL.Vertex3(-1, 1, 1);
             GL.Vertex3(1, 1, 1);
@@ -67,7 +67,7 @@ namespace VertexShow
             GL.End();
 
             GL.Begin(PrimitiveType.LineLoop);
-            GL.Color4(255, 0, 0, 0);
+            GL.Color4((byte)255, (byte)0, (byte)0, (byte)0);
             GL.Vertex3(-1, 1, 1);
             GL.Vertex3(-1, -1, 1);
             GL.Vertex3(1, -1, 1);
