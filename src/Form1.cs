@@ -460,7 +460,11 @@ namespace VertexShow
                 {
                     selMan.RemoveVertex(i);
                 }
-                MoveSelection(e.X - dragStart.X, e.Y - dragStart.Y);
+                if (e.Location != dragStart)
+                {
+                    MoveSelection(e.X - dragStart.X, e.Y - dragStart.Y);
+                }
+                Refresh();
             }
         }
 
