@@ -857,7 +857,7 @@ namespace VertexShow
                 new Vertex(-0.12f, -1, 0.08f), new Vertex(0.07f, -0.1f, 1), new Vertex(0.15f, 0.06f, -1),
                 new Vertex(0.6f, 0.7f, -0.4f)
             };
-            List<int> own = FaceVertices(selMan.GetSelectedFaces());
+            List<int> own = selMan.GetUniqueIndexVerticesFromSelectedFaces(ref vertices, ref triangles);
             for (int i = 0; i < vertices.Count; i++)
             {
                 if (own.Contains(i))

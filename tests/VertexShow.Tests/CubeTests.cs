@@ -46,8 +46,7 @@ namespace VertexShow.Tests
                 Assert.Equal(54, f.triangles.Select(t => t.GroupName).Distinct().Count());
                 Assert.Equal(54, Enumerable.Range(0, 54).Select(f.cube.GetRuteIndex).Distinct().Count());
                 Assert.Equal(new string('G', 9) + new string('O', 9) + new string('B', 9) + new string('R', 9) + new string('Y', 9) + new string('W', 9), Letters(f.cube));
-                Triangle t = f.triangles.First(x => f.cube.GetRuteIndex(int.Parse(x.GroupName)) == 40);
-                Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), t.Color.ToArgb());
+                Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), Ui.SquareColor(f, 40));
             }
         }
 
@@ -81,8 +80,7 @@ namespace VertexShow.Tests
                 Swap(f, new[] { 8, 15, 53 }, new[] { 2, 38, 9 });
                 Assert.Equal("GOY", f.cube.GetColor(new[] { 8, 15, 53 }));
                 Assert.Equal("GWO", f.cube.GetColor(new[] { 2, 38, 9 }));
-                Triangle t = f.triangles.First(x => f.cube.GetRuteIndex(int.Parse(x.GroupName)) == 53);
-                Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), t.Color.ToArgb());
+                Assert.Equal(System.Drawing.Color.Yellow.ToArgb(), Ui.SquareColor(f, 53));
             }
         }
 

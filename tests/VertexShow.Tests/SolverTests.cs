@@ -96,8 +96,7 @@ namespace VertexShow.Tests
                 FridrichSolver again = new FridrichSolver(start);
                 Tools.RotateCube(again, 0, 0, f.solution);
                 Assert.Equal(new string(result), new string(again.Cube));
-                Triangle t = f.triangles.First(x => f.cube.GetRuteIndex(int.Parse(x.GroupName)) == 50);
-                Assert.Equal(System.Drawing.Color.White.ToArgb(), t.Color.ToArgb());
+                Assert.Equal(System.Drawing.Color.White.ToArgb(), Ui.SquareColor(f, 50));
             }
         }
 

@@ -68,6 +68,14 @@ namespace VertexShow.Tests
             Polygon(f, 100, 100, 200, 100, 200, 200, 100, 200);
         }
 
+        /// <summary>
+        /// The colour of the net square that shows the sticker.
+        /// </summary>
+        public static int SquareColor(Form1 f, int sticker)
+        {
+            return f.triangles.First(t => f.cube.GetRuteIndex(int.Parse(t.GroupName)) == sticker).Color.ToArgb();
+        }
+
         public static List<int> Selected(Form1 f)
         {
             return Enumerable.Range(0, f.vertices.Count).Where(i => f.vertices[i].Selected).ToList();
