@@ -37,6 +37,7 @@ namespace VertexShow
         List<int> dragAdded = new List<int>();
         string markedPiece;
         char markedColor;
+        List<FindEdgesFromFaces.stEdge> shownEdges;
 
         public Form1()
         {
@@ -227,6 +228,15 @@ namespace VertexShow
 
         #region Drawing
 
+        /// <summary>
+        /// Repaints at once; the edges that Show edges painted go with the picture they were on.
+        /// </summary>
+        public override void Refresh()
+        {
+            shownEdges = null;
+            base.Refresh();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
@@ -267,6 +277,13 @@ namespace VertexShow
             if (dragging)
             {
                 selMan.ShowMoveVerts(g, lookfrom, ref vertices, 0, 0, dragNow.X - dragStart.X, dragNow.Y - dragStart.Y);
+            }
+            if (shownEdges != null)
+            {
+                using (Pen pen = new Pen(Color.Orange, 3))
+                {
+                    shownEdges.ForEach(edge => g.DrawLine(pen, Screen(vertices[edge.a]), Screen(vertices[edge.b])));
+                }
             }
             lblStatus.Text = string.Format("View: {0} | selected faces: {1} | selected vertices: {2} | undo: {3}",
                 lookfrom, selMan.NumberOfSelectedFaces, selMan.NumberOfSelectedVertices, undoTop);
@@ -799,8 +816,8 @@ namespace VertexShow
             }
             List<int> sel = selMan.GetSelectedFaces();
             FindEdgesFromFaces fe = new FindEdgesFromFaces(ref vertices, ref triangles, ref sel);
-            Refresh();
-            fe.edges.ForEach(e => DisplayLine(e.a, e.b));
+            shownEdges = fe.edges;
+            Invalidate();
             return fe.edges;
         }
 

@@ -10,16 +10,6 @@ namespace VertexShow.Tests
 {
     public class FormTests
     {
-        static Color PixelAt(Form1 f, int x, int y)
-        {
-            using (Bitmap b = new Bitmap(f.Width, f.Height))
-            {
-                f.DrawToBitmap(b, new Rectangle(0, 0, f.Width, f.Height));
-                Point p = f.PointToScreen(new Point(x, y));
-                return b.GetPixel(p.X - f.Location.X, p.Y - f.Location.Y);
-            }
-        }
-
         [Fact]
         public void ViewsDrawTheMeshAndClicksSelectFacesAndVertices()
         {
@@ -41,9 +31,9 @@ namespace VertexShow.Tests
                     Assert.Equal(new List<int> { 0 }, Ui.Selected(f));
                     Assert.Equal(0, f.selMan.NumberOfSelectedFaces);
                 }
-                Assert.Equal(Color.LightGray.ToArgb(), PixelAt(f, 150, 130).ToArgb());
+                Assert.Equal(Color.LightGray.ToArgb(), Ui.PixelAt(f, 150, 130).ToArgb());
                 f.ClickAt(180, 120, false);
-                Assert.NotEqual(Color.LightGray.ToArgb(), PixelAt(f, 180, 120).ToArgb());
+                Assert.NotEqual(Color.LightGray.ToArgb(), Ui.PixelAt(f, 180, 120).ToArgb());
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using VertexShow;
@@ -40,6 +41,10 @@ namespace VertexShow.Tests
                 Assert.Equal(Enumerable.Range(0, 6), Ui.Selected(f).OrderBy(i => i));
                 // FindEdgesFromFaces drops only a repeated P0-P1 edge, so all twelve edges stay.
                 Assert.Equal(12, f.ShowEdges().Count);
+                // The edges stay when the form paints again, until the next click.
+                Assert.Equal(Color.Orange.ToArgb(), Ui.PixelAt(f, 300, 150).ToArgb());
+                f.ClickAt(600, 600, false);
+                Assert.NotEqual(Color.Orange.ToArgb(), Ui.PixelAt(f, 300, 150).ToArgb());
             }
         }
 

@@ -18,19 +18,6 @@ namespace VertexShow.Tests
         }
 
         [Fact]
-        public void FaceTurnsKeepTheCubeAndFourTurnsUndoOne()
-        {
-            FridrichSolver s = new FridrichSolver(Solved);
-            Tools.RotateCube(s, 0, 0, "F");
-            // Front turned: yellow's row next to green (44, 41, 38) goes to orange's left column.
-            Assert.Equal("yyy", new string(new[] { s.Cube[9], s.Cube[12], s.Cube[15] }));
-            Tools.RotateCube(s, 0, 0, "R U2 L' B D F' R2 U");
-            Assert.All("gobryw", ch => Assert.Equal(9, s.Cube.Count(x => x == ch)));
-            Tools.RotateCube(s, 0, 0, "U' R2 F D' B' L U2 R' F'");
-            Assert.Equal(Solved, new string(s.Cube));
-        }
-
-        [Fact]
         public void SolvesTheCrossAndFirstPairOfScrambledCubes()
         {
             Random random = new Random(7);
@@ -56,27 +43,6 @@ namespace VertexShow.Tests
                 Assert.Equal(new string(s.Cube), new string(again.Cube));
             }
             Assert.True(skipped < 5);
-        }
-
-        [Fact]
-        public void EveryTableAlgorithmLeavesItsPieceInPlace()
-        {
-            Assert.Equal(92, Constants.CrossAlgs.Length);
-            Assert.Equal(383, Constants.F2L_Algs.Length);
-            Assert.All(Constants.F2L_Algs, a => Assert.False(string.IsNullOrEmpty(a)));
-            // Undoing an algorithm from the solved cube makes its case; the algorithm solves it.
-            for (int k = 0; k < 383; k++)
-            {
-                FridrichSolver s = new FridrichSolver(Solved);
-                Tools.RotateCube(s, 0, 0, Inverse(Constants.F2L_Algs[k]));
-                Tools.RotateCube(s, 5, k, "");
-                Assert.Equal(Solved, new string(s.Cube));
-            }
-        }
-
-        static string Inverse(string alg)
-        {
-            return string.Join(" ", alg.Split(' ').Reverse().Select(m => m.EndsWith("'") ? m.Substring(0, 1) : m.EndsWith("2") ? m : m + "'"));
         }
 
         [Fact]

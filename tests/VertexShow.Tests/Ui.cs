@@ -76,6 +76,19 @@ namespace VertexShow.Tests
             return f.triangles.First(t => f.cube.GetRuteIndex(int.Parse(t.GroupName)) == sticker).Color.ToArgb();
         }
 
+        /// <summary>
+        /// The colour at a client point when the form paints again.
+        /// </summary>
+        public static Color PixelAt(Form1 f, int x, int y)
+        {
+            using (Bitmap b = new Bitmap(f.Width, f.Height))
+            {
+                f.DrawToBitmap(b, new Rectangle(0, 0, f.Width, f.Height));
+                Point p = f.PointToScreen(new Point(x, y));
+                return b.GetPixel(p.X - f.Location.X, p.Y - f.Location.Y);
+            }
+        }
+
         public static List<int> Selected(Form1 f)
         {
             return Enumerable.Range(0, f.vertices.Count).Where(i => f.vertices[i].Selected).ToList();
