@@ -66,9 +66,8 @@ namespace CubeXdotNET
             // The solved pair has no entry, so the table starts one slot early.
             int algIndex = edgeCase * 24 + cornerCase - 1;
 
-            // The solved pair (edge 0, corner 0) gives -1 and stops here. Index 50 (edge block 2,
-            // corner 3: 48 + 3 - 1) is also skipped, so nothing is added or applied for it.
-            if (algIndex < 0 || algIndex == 50) return;
+            // The solved pair (edge 0, corner 0) gives -1 and stops here.
+            if (algIndex < 0) return;
 
             Cube.Solution += Constants.F2L_Algs[algIndex];
             // The same index selects the moves applied to the model, so the text and the cube

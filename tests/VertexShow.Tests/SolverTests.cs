@@ -21,7 +21,6 @@ namespace VertexShow.Tests
         public void SolvesTheCrossAndFirstPairOfScrambledCubes()
         {
             Random random = new Random(7);
-            int skipped = 0;
             for (int n = 0; n < 150; n++)
             {
                 string scramble = string.Join(" ", Enumerable.Range(0, 25).Select(i => "FRBLUD"[random.Next(6)] + new[] { "", "'", "2" }[random.Next(3)]));
@@ -31,18 +30,11 @@ namespace VertexShow.Tests
                 Cross.Solve(s);
                 Assert.Equal(0, s.ErrorCode);
                 F2L.Solve(s);
-                if (!CrossAndPairDone(s.Cube))
-                {
-                    // F2L_GO's own code skips one case: the edge at 14 and the corner at 17.
-                    Assert.Equal('g', s.Cube[14]);
-                    Assert.Equal('g', s.Cube[17]);
-                    skipped++;
-                }
+                Assert.True(CrossAndPairDone(s.Cube), scramble);
                 FridrichSolver again = new FridrichSolver(start);
                 Tools.RotateCube(again, 0, 0, s.Solution);
                 Assert.Equal(new string(s.Cube), new string(again.Cube));
             }
-            Assert.True(skipped < 5);
         }
 
         [Fact]
@@ -63,6 +55,17 @@ namespace VertexShow.Tests
                 Tools.RotateCube(again, 0, 0, f.solution);
                 Assert.Equal(new string(result), new string(again.Cube));
                 Assert.Equal(System.Drawing.Color.White.ToArgb(), Ui.SquareColor(f, 50));
+
+                // The cross turned a quarter, the pair's edge at 14 and its corner in place: the
+                // cross's D brings the corner's green to 17, F2L table entry 50.
+                f.NewCube();
+                foreach (int[] ab in new[] { new[] { 5, 14 }, new[] { 12, 21 }, new[] { 7, 34 }, new[] { 50, 46 }, new[] { 7, 25 }, new[] { 50, 48 }, new[] { 7, 16 }, new[] { 50, 52 } })
+                {
+                    f.cube.SetA_TO_B(ab[0], ab[1]);
+                }
+                Ui.Answer(DialogResult.OK, f.SolveCube);
+                Assert.Equal("D", f.solution.Substring(0, 1));
+                Assert.True(CrossAndPairDone(f.cube.GetColor(Enumerable.Range(0, 54).ToArray()).ToLower().ToCharArray()));
             }
         }
 
