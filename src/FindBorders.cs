@@ -177,8 +177,13 @@ namespace VertexShow
                     if (ids.IndexOf(tx.P2) == -1)
                         ids.Add(tx.P2);
                 }
-                // With no selected neighbour, FindEdge is not called, so VIDStart and VIDEnd keep
-                // their values from any earlier call.
+                // With no selected neighbour every edge is open, and the walk starts on P0-P1.
+                if (t3.Count == 0)
+                {
+                    form1.DisplayLine(t.P0, t.P1);
+                    VIDStart = t.P0;
+                    VIDEnd = t.P1;
+                }
                 if (t3.Count > 0)
                 {
                     string s = FindEdge(t3, t);
@@ -536,7 +541,9 @@ namespace VertexShow
 
             DisplayVertex(n, Brushes.Blue, 100);
             curTriangle = ret;
-            // A revisited face ends the walk, unless the vertex has only one incident face.
+            // A revisited face ends the walk, unless lst holds one face: the vertex's only face, or
+            // the one face left once FindNext took the current face out, so that a two-face
+            // outline can come back to its first face and close.
             if (  lst.Count != 1 && curTriangle.Traversed == true)
                 return -1;
             

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace VertexShow
 {
     /// <summary>
-    /// Collects the directed edges of the selected faces. A face's (P0,P1) edge is removed when it
-    /// appears more than once.
+    /// Collects the directed edges of the selected faces. An edge that two faces share, in either
+    /// direction, is removed, so the outline's edges stay.
     /// </summary>
     public class FindEdgesFromFaces
     {
@@ -25,17 +25,16 @@ namespace VertexShow
             {
                Triangle t = faces[id];
 
-                // SameEdge compares only the (P0,P1) edge, in one direction. So the other two
-                // edges of a face are never removed, and a reversed copy from a neighbour doesn't
-                // count as a duplicate.
-                List<stEdge>  lse =    edges.FindAll(s => SameEdge(s, t));
-               
-               
-                if(lse.Count>1)
+                // Each of the face's three edges is looked for in both directions.
+                foreach (stEdge e in new[] { new stEdge(t.P0, t.P1), new stEdge(t.P1, t.P2), new stEdge(t.P2, t.P0) })
                 {
-                    foreach(stEdge s in lse)
+                    List<stEdge> lse = edges.FindAll(s => SameEdge(s, e));
+                    if (lse.Count > 1)
                     {
-                        edges.Remove(s);
+                        foreach (stEdge s in lse)
+                        {
+                            edges.Remove(s);
+                        }
                     }
                 }
 
@@ -53,9 +52,9 @@ namespace VertexShow
 
         }
 
-        private bool SameEdge(stEdge e, Triangle t)
+        private bool SameEdge(stEdge e, stEdge t)
         {
-            return (e.a == t.P0 && e.b == t.P1);
+            return (e.a == t.a && e.b == t.b) || (e.a == t.b && e.b == t.a);
             
         }
         public class stEdge

@@ -953,7 +953,7 @@ namespace VertexShow
             }
             List<Vertex> old = new List<Vertex>(vertices);
             int n = selMan.DeleteSelectedVertices(ref vertices, ref triangles);
-            Reindex(old, true);
+            Reindex(old, false);
             Say(n + " vertices deleted.");
             return n;
         }

@@ -217,19 +217,17 @@ namespace VertexShow
 
             Vec n = Vec.of(norm.X, norm.Y, norm.Z);
             Pt o = Pt.of(cent.X, cent.Y, cent.Z);
-            // J×n is zero when the normal is parallel to the Y axis, so unit() then yields NaN for
-            // the whole frame.
-            Vec pp = Vec.J.cross(n).unit();
+            // J×n is zero when the normal is parallel to the Y axis; I×n is the longer one then.
+            Vec pp = Vec.J.cross(n).longer(Vec.I.cross(n)).unit();
             Vec qq = n.cross(pp).unit();
             Vec nn = n.unit();
-            // r1, r2 and r3 are the rows of the matrix whose columns are pp, qq and nn. Dotting
-            // with them gives a point's coordinates in that orthonormal frame, relative to the
-            // centre.
-            Vec r1 = Vec.of(pp.x, qq.x, nn.x);
-            Vec r2 = Vec.of(pp.y, qq.y, nn.y);
-            Vec r3 = Vec.of(pp.z, qq.z, nn.z);
+            // r1, r2 and r3 are pp, qq and nn. Dotting with them gives a point's coordinates in
+            // that orthonormal frame, relative to the centre, where the normal is the Z axis.
+            Vec r1 = pp;
+            Vec r2 = qq;
+            Vec r3 = nn;
             xPts = new Pt[sel.Count];
-            Order zord = new Order(n, o);
+            Order zord = new Order(Vec.K, o);
             for (int i = 0; i < sel.Count; i++)
             {
                 xPts[i] = Pt.of(r1.dot(xxPts[i].minus(o)),

@@ -428,14 +428,25 @@ namespace VertexShow
                 {
                     delverts.Add(n);
                     verts.RemoveAt(n);
+                    // The faces' indices above the removed vertex move down with their vertices.
+                    foreach (Triangle item in faces)
+                    {
+                        if (item.P0 > n) item.P0--;
+                        if (item.P1 > n) item.P1--;
+                        if (item.P2 > n) item.P2--;
+                    }
                 }
             }
 
             // Removals are made after the loop because the list cannot be changed while it is
-            // being enumerated.
+            // being enumerated. The indices left move down by the deleted ones below them.
             foreach (var i in delverts)
             {
                 SelectedVertices.Remove(i);
+            }
+            for (int i = 0; i < SelectedVertices.Count; i++)
+            {
+                SelectedVertices[i] -= delverts.FindAll(d => d < SelectedVertices[i]).Count;
             }
             return delverts.Count;
         }
@@ -623,9 +634,9 @@ namespace VertexShow
             float[] Y = new float[3];
             float[] Z = new float[3];
 
-            X[0] = -verts[t.P0].X;
-            X[1] = -verts[t.P1].X;
-            X[2] = -verts[t.P2].X;
+            X[0] = 2 * center.X - verts[t.P0].X;
+            X[1] = 2 * center.X - verts[t.P1].X;
+            X[2] = 2 * center.X - verts[t.P2].X;
 
             Y[0] = verts[t.P0].Y;
             Y[1] = verts[t.P1].Y;

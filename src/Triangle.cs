@@ -69,6 +69,9 @@ namespace VertexShow
             P2 = t.P2;
             this.Selected = t.Selected;
             this.GroupName = t.GroupName;
+            this.Color = t.Color;
+            this.UseNormals = t.UseNormals;
+            this.Index = t.Index;
         }
         /// <summary>
         /// Used only as a counter during rotation
@@ -553,14 +556,14 @@ namespace VertexShow
             {
                 Vertex v = verts[P1];
                 Vertex rKn = Normal2(ref verts);
-                return (a - v).DotProduct(rKn) < 0.000001f;
+                return Math.Abs((a - v).DotProduct(rKn)) < 0.000001f;
             }
 
             if ((o0.X > 0.0) && (o1.X > 0.0) && (o2.X > 0.0))
             {
                 Vertex v = verts[P1];
                 Vertex rKn = Normal2(ref verts);
-                return (a - v).DotProduct(rKn) < 0.000001f;
+                return Math.Abs((a - v).DotProduct(rKn)) < 0.000001f;
             }
             return false;
         }

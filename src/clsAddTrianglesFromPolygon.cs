@@ -41,11 +41,11 @@ namespace VertexShow
 
                 st = vertices.Count;
                 List<int> remove = new List<int>();
-                // Collects triangles whose indices fall outside the range 0 to the vertex count.
-                for (int i = 0; i < triangles.Count - 1; i++)
+                // Collects triangles whose indices fall outside the range 0 to the vertex count less one.
+                for (int i = 0; i < triangles.Count; i++)
                 {
                     var t = triangles[i];
-                    if (t.P0 < 0 || t.P0 > st || t.P1 < 0 || t.P1 > st || t.P2 < 0 || t.P2 > st)
+                    if (t.P0 < 0 || t.P0 >= st || t.P1 < 0 || t.P1 >= st || t.P2 < 0 || t.P2 >= st)
                     {
                         remove.Add(i);
                     }

@@ -40,10 +40,11 @@ namespace VertexShow
                     fz.Add(normal.Z);
 
                 }
-                // The averaged normal is not normalized again, so the offset can be shorter than
-                // length. For example, normals (1,0,0) and (0,1,0) average to (0.5,0.5,0), whose
-                // length is about 0.707. Each vertex then moves about 0.707 × length.
+                // The average is normalized again, so each vertex moves the full length. For
+                // example, normals (1,0,0) and (0,1,0) average to (0.5,0.5,0), which becomes
+                // (0.707,0.707,0).
                 normal = new Vector3(fx.Average(), fy.Average(), fz.Average());
+                normal.Normalize();
             }
             else
             {
@@ -56,7 +57,7 @@ namespace VertexShow
                     normal = tr.Normal(ref verts, true);
                     f++;
                 }
-                while (float.IsNaN(normal.X));
+                while (float.IsNaN(normal.X) && f < FacesToExtrude.Count);
                 //once a good face is found, calculate the front vector
                 if (useNormalToFront)
                 {
@@ -70,7 +71,8 @@ namespace VertexShow
             }
 
             // An average can cancel to zero, for example when two selected faces point in opposite
-            // directions. A zero normal would leave the new faces on top of the old ones.
+            // directions, and normalizing it gives NaN. A zero normal would leave the new faces on
+            // top of the old ones.
             if (float.IsNaN(normal.X) || normal == Vector3.Zero)
             {
                 MessageBox.Show("Could not calculate normal to faces!");

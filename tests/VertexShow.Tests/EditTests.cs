@@ -114,6 +114,9 @@ namespace VertexShow.Tests
                 Assert.Equal(3, f.triangles.Count);
                 Assert.Equal(-f.vertices[f.triangles[0].P0].Y, f.vertices[f.triangles[2].P0].Y);
                 f.Undo();
+                // Around the centre of the vertices, x = 150.
+                f.selMan.MirrorFacesHorizontal(ref f.vertices, ref f.triangles, true);
+                Assert.Equal(300 - f.vertices[f.triangles[0].P0].X, f.vertices[f.triangles[2].P0].X);
 
                 f.SelectFace(0);
                 int p1 = f.triangles[0].P1;
@@ -146,6 +149,15 @@ namespace VertexShow.Tests
                 Assert.Equal(1, Ui.Answer(DialogResult.OK, f.MoveAlongNormal));
                 Assert.Equal(start, Mesh(f));
                 Assert.Equal(1, f.undoStack.Count);
+
+                // A face with no normal (its corners on one line) can't be extruded.
+                f.vertices.AddRange(new[] { new Vertex(300, 300, 0), new Vertex(400, 300, 0), new Vertex(500, 300, 0) });
+                f.triangles.Add(new Triangle(4, 5, 6, "line"));
+                f.ClearSelection();
+                f.SelectFace(2);
+                f.Value = "20";
+                Assert.Equal(1, Ui.Answer(DialogResult.OK, () => f.Extrude(false)));
+                Assert.Equal(3, f.triangles.Count);
             }
         }
     }

@@ -54,6 +54,11 @@ namespace VertexShow.Tests
             }
             Assert.Equal(-8, VertexFunctions.Area2(new List<Vertex> { new Vertex(0, 0, 0), new Vertex(0, 2, 0), new Vertex(2, 2, 0), new Vertex(2, 0, 0) }));
             Assert.Equal(1, (new Vertex(3, 4, 0).Normalize()).Length, 5);
+            // A point off the plane on either side is not on it.
+            List<Vertex> corners = new List<Vertex> { new Vertex(0, 0, 0), new Vertex(0, 10, 0), new Vertex(0, 0, 10) };
+            Triangle t = new Triangle(0, 1, 2, "t");
+            Assert.True(t.IsPointOnPlane(new Vertex(0, 2, 2), ref corners));
+            Assert.False(t.IsPointOnPlane(new Vertex(-5, 2, 2), ref corners));
         }
 
         [Fact]

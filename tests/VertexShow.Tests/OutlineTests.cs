@@ -34,13 +34,17 @@ namespace VertexShow.Tests
                 Ui.Square(f);
                 Ui.Answer(DialogResult.OK, f.FindBorderVertices);
                 Assert.Equal(Enumerable.Range(0, 4), Ui.Selected(f));
+                // A face with no selected neighbour starts its own walk.
+                Ui.Polygon(f, 400, 100, 500, 100, 450, 200);
+                Assert.Equal(0, Ui.Answer(DialogResult.OK, f.FindBorderVertices));
+                Assert.Equal(new List<int> { 4, 5, 6 }, Ui.Selected(f).OrderBy(i => i));
             }
             using (Form1 f = Hexagon())
             {
                 f.SelectOutline();
                 Assert.Equal(Enumerable.Range(0, 6), Ui.Selected(f).OrderBy(i => i));
-                // FindEdgesFromFaces drops only a repeated P0-P1 edge, so all twelve edges stay.
-                Assert.Equal(12, f.ShowEdges().Count);
+                // The edges two faces share go; the six of the outline stay.
+                Assert.Equal(6, f.ShowEdges().Count);
                 // The edges stay when the form paints again, until the next click.
                 Assert.Equal(Color.Orange.ToArgb(), Ui.PixelAt(f, 300, 150).ToArgb());
                 f.ClickAt(600, 600, false);
@@ -62,6 +66,17 @@ namespace VertexShow.Tests
                 Assert.All(f.triangles, t => Assert.True(t.Normal2(ref f.vertices).DotProduct(eye) > 0));
                 f.Undo();
                 Assert.Empty(f.triangles);
+                // The same outline drawn in the Right and the Top view.
+                for (int k = 6; k <= 12; k += 6)
+                {
+                    f.SetView(k == 6 ? enLookFrom.Right : enLookFrom.Top);
+                    Ui.Polygon(f, 100, 100, 200, 60, 300, 100, 300, 200, 200, 240, 100, 200);
+                    f.DeleteFaces();
+                    Select(f, k + 3, k, k + 4, k + 1, k + 5, k + 2);
+                    f.MakeFace();
+                    Assert.Equal(28000, f.triangles.Sum(t => t.HeronsAreaOfTriangle(ref f.vertices)), 0);
+                    f.Undo();
+                }
                 Assert.Equal(1, Ui.Answer(DialogResult.OK, () => { Select(f, 0, 1); f.MakeFace(); }));
             }
         }
