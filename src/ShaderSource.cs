@@ -40,9 +40,10 @@ namespace VertexShow
 
             void main(void)
             {	
-                vTexCoord = vec2(gl_MultiTexCoord0);
-                gl_Position = gl_ModelViewProjectionMatrix * gl_Vertex;
-                sel = float(selected.x);	  
+                VertexOut.texCoord = vTexCoord;
+                VertexOut.normal = normal;
+                gl_Position = vec4(position, 1.0);
+                VertexOut.selected = vec2(sel);
             }";
 
         /// <summary>
@@ -232,12 +233,12 @@ namespace VertexShow
 		        gl_FragColor = texture2D(myTexture, vTexCoord).rgba + myColor;
         }";
 
-        public static string vertexshaderempty = @"#version = 330 core 
+        public static string vertexshaderempty = @"#version 330 core 
                 void main(void)
                 {
                 }";
 
-        public static string fragmentshaderempty = @"#version = 330 core 
+        public static string fragmentshaderempty = @"#version 330 core 
                 void main(void)
                 {
                 }";
@@ -288,7 +289,7 @@ namespace VertexShow
         /// a distance of 5 with a range of 20 gives 0.25. Depth written this way is clamped to
         /// [0,1], so everything at or beyond lightRange shares depth 1.
         /// </summary>
-        public static string fragmentShaderSource = @"
+        public static string fragmentShaderSource = @"#version 330
             uniform vec3 lightPosition;
             uniform float lightRange;
 
@@ -379,6 +380,7 @@ namespace VertexShow
  
             const mat2 rotation = mat2( cos(M_PI/4.0), sin(M_PI/4.0),
                             -sin(M_PI/4.0), cos(M_PI/4.0));
+            out vec4 fragColor;
             void main(void)
             {
                 vec2 pos = mod(rotation * gl_FragCoord.xy, vec2(50.0)) - vec2(25.0);
@@ -387,7 +389,7 @@ namespace VertexShow
                 if ((dist_squared > 475.0) || (dist_squared < 100.0))
                     discard;
   
-                gl_FragColor = mix(vec4(.90, .90, .90, 1.0), vec4(.20, .20, .40, 1.0),
+                fragColor = mix(vec4(.90, .90, .90, 1.0), vec4(.20, .20, .40, 1.0),
                         smoothstep(380.25, 420.25, dist_squared));
             }";
 
@@ -504,7 +506,7 @@ namespace VertexShow
                     gl_Position = gl_in[i].gl_Position;
                     VertexOut.normal = VertexIn[i].normal;
                     VertexOut.texCoord = VertexIn[i].texCoord;
-                    VertexOut.color = color;
+                    VertexOut.color = VertexIn[i].color;
                     // done with the vertex
                     EmitVertex();
                 }             

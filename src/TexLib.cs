@@ -63,7 +63,10 @@ namespace VertexShow
             catch (ArgumentException)
             {
                 // A missing or unreadable image file makes the Bitmap constructor throw
-                // ArgumentException, which is reported here as FileNotFoundException.
+                // ArgumentException, which is reported here as FileNotFoundException. The new
+                // texture and any bitmap are let go first.
+                image?.Dispose();
+                GL.DeleteTexture(newTexID);
                 throw new FileNotFoundException("TexLib error: AddTexture() - Cannot find bitmap file");
             }
 
@@ -89,15 +92,23 @@ namespace VertexShow
                                TextureParameterName.TextureMinFilter, (int)All.Linear);
                 GL.TexParameter(TextureTarget.Texture2D,
                                TextureParameterName.TextureMagFilter, (int)All.Linear);
-
-                image.UnlockBits(bitmapdata);
             }
             catch (Exception)
             {
                 throw new ArgumentException("TexLib Error: AddTexture() - Error binding texture to OpenGL");
             }
+            finally
+            {
+                // The bits are unlocked and the bitmap released whether or not the upload worked.
+                image.UnlockBits(bitmapdata);
+                image.Dispose();
+            }
            
-            // Cache the texture
+            // Cache the texture. Add throws for a name already cached; the new texture goes first.
+            if (mTexCache.ContainsKey(pImageName))
+            {
+                GL.DeleteTexture(newTexID);
+            }
             mTexCache.Add(pImageName, newTexID);
         }
 

@@ -20,8 +20,11 @@ namespace VertexShow
             GL.AttachShader(program, fshader);
 
             // Linking combines the three attached stages into one program; the shader objects are
-            // never deleted or detached here, so each call leaves three shader objects alive.
+            // then flagged for deletion, so they go with the program.
             GL.LinkProgram(program);
+            GL.DeleteShader(vshader);
+            GL.DeleteShader(gshader);
+            GL.DeleteShader(fshader);
             // Makes the new program current for later draw calls on this context.
             GL.UseProgram(program);
             return program;

@@ -32,6 +32,15 @@ namespace VertexShow.Tests
             }
             using (Form1 f = Ui.Start())
             {
+                // With no mesh the frame cube's lines show, in full colour.
+                using (View3D v = new View3D(f))
+                {
+                    v.Setup();
+                    v.DrawScene();
+                    byte[] rgb = new byte[v.Width * v.Height * 3];
+                    GL.ReadPixels(0, 0, v.Width, v.Height, OpenTK.Graphics.OpenGL.PixelFormat.Rgb, PixelType.UnsignedByte, rgb);
+                    Assert.Contains(rgb, b => b > 200);
+                }
                 Ui.Square(f);
                 f.Value = "50";
                 f.Extrude(false);
@@ -56,6 +65,22 @@ namespace VertexShow.Tests
                     Centre(v);
                     Assert.Equal(1, v.NormalsProgramLinked());
                     Assert.Equal(ErrorCode.NoError, GL.GetError());
+                    // The other shader texts compile on the same context.
+                    foreach (string[] shader in new[]
+                    {
+                        new[] { "Vertex", ShaderSource.defaultShaderVertex2 }, new[] { "Geometry", ShaderSource.geometryshader1 },
+                        new[] { "Fragment", ShaderSource.fragmentShaderSource }, new[] { "Fragment", ShaderSource.fragmentShader_circle_holes },
+                        new[] { "Vertex", ShaderSource.vertexshaderempty }, new[] { "Fragment", ShaderSource.fragmentshaderempty }
+                    })
+                    {
+                        int id = GL.CreateShader((ShaderType)System.Enum.Parse(typeof(ShaderType), shader[0] + "Shader"));
+                        GL.ShaderSource(id, shader[1]);
+                        GL.CompileShader(id);
+                        int ok;
+                        GL.GetShader(id, ShaderParameter.CompileStatus, out ok);
+                        Assert.True(ok == 1, GL.GetShaderInfoLog(id));
+                        GL.DeleteShader(id);
+                    }
                 }
                 f.texturePath = Path.Combine(Path.GetTempPath(), "no-such-texture.png");
                 using (View3D v = new View3D(f))
