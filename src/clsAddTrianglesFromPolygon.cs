@@ -41,7 +41,7 @@ namespace VertexShow
 
                 st = vertices.Count;
                 List<int> remove = new List<int>();
-                // Collects triangles whose indices fall outside the range 0 to the vertex count less one.
+                // Collects triangles whose indices fall outside the range 0 to the last vertex.
                 for (int i = 0; i < triangles.Count; i++)
                 {
                     var t = triangles[i];

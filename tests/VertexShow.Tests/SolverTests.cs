@@ -64,7 +64,7 @@ namespace VertexShow.Tests
                     f.cube.SetA_TO_B(ab[0], ab[1]);
                 }
                 Ui.Answer(DialogResult.OK, f.SolveCube);
-                Assert.Equal("D", f.solution.Substring(0, 1));
+                Assert.StartsWith("D ", f.solution);
                 Assert.True(CrossAndPairDone(f.cube.GetColor(Enumerable.Range(0, 54).ToArray()).ToLower().ToCharArray()));
             }
         }

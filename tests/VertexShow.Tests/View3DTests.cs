@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -66,15 +67,15 @@ namespace VertexShow.Tests
                     Assert.Equal(1, v.NormalsProgramLinked());
                     Assert.Equal(ErrorCode.NoError, GL.GetError());
                     // The other shader texts compile on the same context.
-                    foreach (string[] shader in new[]
+                    foreach (var shader in new[]
                     {
-                        new[] { "Vertex", ShaderSource.defaultShaderVertex2 }, new[] { "Geometry", ShaderSource.geometryshader1 },
-                        new[] { "Fragment", ShaderSource.fragmentShaderSource }, new[] { "Fragment", ShaderSource.fragmentShader_circle_holes },
-                        new[] { "Vertex", ShaderSource.vertexshaderempty }, new[] { "Fragment", ShaderSource.fragmentshaderempty }
+                        Tuple.Create(ShaderType.VertexShader, ShaderSource.defaultShaderVertex2), Tuple.Create(ShaderType.GeometryShader, ShaderSource.geometryshader1),
+                        Tuple.Create(ShaderType.FragmentShader, ShaderSource.fragmentShaderSource), Tuple.Create(ShaderType.FragmentShader, ShaderSource.fragmentShader_circle_holes),
+                        Tuple.Create(ShaderType.VertexShader, ShaderSource.vertexshaderempty), Tuple.Create(ShaderType.FragmentShader, ShaderSource.fragmentshaderempty)
                     })
                     {
-                        int id = GL.CreateShader((ShaderType)System.Enum.Parse(typeof(ShaderType), shader[0] + "Shader"));
-                        GL.ShaderSource(id, shader[1]);
+                        int id = GL.CreateShader(shader.Item1);
+                        GL.ShaderSource(id, shader.Item2);
                         GL.CompileShader(id);
                         int ok;
                         GL.GetShader(id, ShaderParameter.CompileStatus, out ok);
