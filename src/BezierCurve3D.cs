@@ -131,7 +131,7 @@ namespace VertexShow
             /* Compute points in spline */
             double step;
             // For example, 11 output points give step 0.1, so t runs 0, 0.1, ..., 1.0.
-            step = (double)1.0 / ((double)p.Length - 1);
+            step = 1.0 / (p.Length - 1);
 
             for (int i = 0; i < p.Length; i++) // gives us granularity
             {

@@ -494,7 +494,7 @@ namespace VertexShow
             float dot11 = Vertex.DotProduct(v1, v1);
             float dot12 = Vertex.DotProduct(v1, v2);
 
-            float invDenom = 1 / (float)(dot00 * dot11 - dot01 * dot01);
+            float invDenom = 1 / (dot00 * dot11 - dot01 * dot01);
             float u = (dot11 * dot02 - dot01 * dot12) * invDenom;
             float v = (dot00 * dot12 - dot01 * dot02) * invDenom;
 

@@ -43,7 +43,7 @@ namespace VertexShow
             for (ulong i = 1; i < N; i++)
             {
                 // Runs from row N-2 down to row 0; row N-1 is already final.
-                x[N - i - (ulong)1] -= c_tick[N - i] * x[N - i];
+                x[N - i - 1] -= c_tick[N - i] * x[N - i];
             }
 
             return x;
