@@ -221,18 +221,15 @@ namespace VertexShow
             Vec pp = Vec.J.cross(n).longer(Vec.I.cross(n)).unit();
             Vec qq = n.cross(pp).unit();
             Vec nn = n.unit();
-            // r1, r2 and r3 are pp, qq and nn. Dotting with them gives a point's coordinates in
-            // that orthonormal frame, relative to the centre, where the normal is the Z axis.
-            Vec r1 = pp;
-            Vec r2 = qq;
-            Vec r3 = nn;
+            // Dotting with pp, qq and nn gives a point's coordinates in that orthonormal frame,
+            // relative to the centre, where the normal is the Z axis.
             xPts = new Pt[sel.Count];
             Order zord = new Order(Vec.K, o);
             for (int i = 0; i < sel.Count; i++)
             {
-                xPts[i] = Pt.of(r1.dot(xxPts[i].minus(o)),
-                                      r2.dot(xxPts[i].minus(o)),
-                                              r3.dot(xxPts[i].minus(o)));
+                xPts[i] = Pt.of(pp.dot(xxPts[i].minus(o)),
+                                      qq.dot(xxPts[i].minus(o)),
+                                              nn.dot(xxPts[i].minus(o)));
 
                 // getKey leaves its in-plane coordinates in zord.x and zord.y. Copying them right
                 // after the call makes each point carry the same x and y its key was built from. z

@@ -281,7 +281,6 @@ namespace VertexShow
         {
             if (SelectedFaces.Count > 0)
             {
-                string groupname = faces[SelectedFaces[0]].GroupName;
                 // Removing from the highest index down keeps the lower indices valid. For selected
                 // faces 2 and 5, removing 2 first would shift face 5 to index 4.
                 SelectedFaces.Sort();
@@ -315,9 +314,8 @@ namespace VertexShow
             unusedVertices.Reverse();
             foreach (int i in unusedVertices)
             {
-                foreach (Triangle item in faces)
+                foreach (Triangle t in faces)
                 {
-                    Triangle t = item;
                     // No triangle uses index i, so every index at or above it is really above it
                     // and moves down by one. For example, with vertex 3 removed, index 7 becomes
                     // 6.

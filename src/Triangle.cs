@@ -300,8 +300,7 @@ namespace VertexShow
             Vertex V2 = verts[P2];
             
            
-            var vectorValue = Vertex.CrossProduct(V1 - V0, V2 - V0);
-            return vectorValue.Normalize();
+            return Vertex.CrossProduct(V1 - V0, V2 - V0).Normalize();
 
         }
         /// <summary>
@@ -314,10 +313,9 @@ namespace VertexShow
             Vertex V2 = verts[P2];
             // the correct way of computing surface normals
            
-            var vectorValue = Vertex.CrossProduct(V1 - V0, V2 - V0);
             // Example: (0,0,0), (1,0,0), (0,1,0) gives (0,0,1), whose length 1 is twice the area
             // of 0.5.
-            return vectorValue;
+            return Vertex.CrossProduct(V1 - V0, V2 - V0);
 
         }
         /// <summary>

@@ -32,8 +32,7 @@ namespace VertexShow
             dtalist = new List<dta>();
             foreach (int i in numbersUnique)
             {
-                dta dtaitem;
-                dtaitem = default(dta);
+                dta dtaitem = default(dta);
                
                 dtaitem.x = ilst.Count(n => n == i);
                 dtaitem.i = i;

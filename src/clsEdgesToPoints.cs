@@ -52,8 +52,7 @@ namespace VertexShow
                 var v0 = t.P0;
                 var v1 = t.P1;
                 var v2 = t.P2;
-                Edge item;
-                item = default;
+                Edge item = default;
                 item.a = v0;
                 item.b = v1;
                 edges.Add(item);
@@ -109,8 +108,7 @@ namespace VertexShow
 
             foreach (Edge e in edges)
             {
-                SortItem si;
-                si = default;
+                SortItem si = default;
                 si.index = e.a;
                 si.v = e.a;
                 int nf = lCurve.FindIndex(sit => sit.v == si.v);
@@ -135,8 +133,7 @@ namespace VertexShow
         //sort
         private int SortProc(SortItem a, SortItem b)
         {
-            int i = a.index.CompareTo(b.index);
-            return  (i)  ;
+            return a.index.CompareTo(b.index);
         }
     
         /// <summary>
