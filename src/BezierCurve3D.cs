@@ -34,41 +34,41 @@ namespace VertexShow
         }
         private void CreateFactorialTable()
         { 
-            double[] doubleList1 = new double[33];
-            doubleList1[0]  = 1.0;
-            doubleList1[1]  = 1.0;
-            doubleList1[2]  = 2.0;
-            doubleList1[3]  = 6.0;
-            doubleList1[4]  = 24.0;
-            doubleList1[5]  = 120.0;
-            doubleList1[6]  = 720.0;
-            doubleList1[7]  = 5040.0;
-            doubleList1[8]  = 40320.0;
-            doubleList1[9]  = 362880.0;
-            doubleList1[10] = 3628800.0;
-            doubleList1[11] = 39916800.0;
-            doubleList1[12] = 479001600.0;
-            doubleList1[13] = 6227020800.0;
-            doubleList1[14] = 87178291200.0;
-            doubleList1[15] = 1307674368000.0;
-            doubleList1[16] = 20922789888000.0;
-            doubleList1[17] = 355687428096000.0;
-            doubleList1[18] = 6402373705728000.0;
-            doubleList1[19] = 121645100408832000.0;
-            doubleList1[20] = 2432902008176640000.0;
-            doubleList1[21] = 51090942171709440000.0;
-            doubleList1[22] = 1124000727777607680000.0;
-            doubleList1[23] = 25852016738884976640000.0;
-            doubleList1[24] = 620448401733239409999872.0;
-            doubleList1[25] = 15511210043330986055208960.0;
-            doubleList1[26] = 403291461126605643751305216.0;
-            doubleList1[27] = 10888869450418352160768000512.0;
-            doubleList1[28] = 304888344611713860501201518592.0;
-            doubleList1[29] = 8841761993739701954543616000000.0;
-            doubleList1[30] = 2.6525285981219107863631848E+32;
-            doubleList1[31] = 8.2228386541779224585218528E+33;
-            doubleList1[32] = 2.6313083693369351347766032896E+35;
-            FactorialLookup = doubleList1;
+            double[] factorials = new double[33];
+            factorials[0]  = 1.0;
+            factorials[1]  = 1.0;
+            factorials[2]  = 2.0;
+            factorials[3]  = 6.0;
+            factorials[4]  = 24.0;
+            factorials[5]  = 120.0;
+            factorials[6]  = 720.0;
+            factorials[7]  = 5040.0;
+            factorials[8]  = 40320.0;
+            factorials[9]  = 362880.0;
+            factorials[10] = 3628800.0;
+            factorials[11] = 39916800.0;
+            factorials[12] = 479001600.0;
+            factorials[13] = 6227020800.0;
+            factorials[14] = 87178291200.0;
+            factorials[15] = 1307674368000.0;
+            factorials[16] = 20922789888000.0;
+            factorials[17] = 355687428096000.0;
+            factorials[18] = 6402373705728000.0;
+            factorials[19] = 121645100408832000.0;
+            factorials[20] = 2432902008176640000.0;
+            factorials[21] = 51090942171709440000.0;
+            factorials[22] = 1124000727777607680000.0;
+            factorials[23] = 25852016738884976640000.0;
+            factorials[24] = 620448401733239409999872.0;
+            factorials[25] = 15511210043330986055208960.0;
+            factorials[26] = 403291461126605643751305216.0;
+            factorials[27] = 10888869450418352160768000512.0;
+            factorials[28] = 304888344611713860501201518592.0;
+            factorials[29] = 8841761993739701954543616000000.0;
+            factorials[30] = 2.6525285981219107863631848E+32;
+            factorials[31] = 8.2228386541779224585218528E+33;
+            factorials[32] = 2.6313083693369351347766032896E+35;
+            FactorialLookup = factorials;
         }
         /// <summary>
         /// Binomial coefficient n! / (i! (n-i)!). For example, Ni(3, 1) = 6 / (1 * 2) = 3.

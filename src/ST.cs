@@ -204,13 +204,13 @@ namespace VertexShow
         }
         public void SetPTS(ref List<Vertex> vertices, List<int> sel, Vertex norm, Vertex cent)
         {
-            Pt[] xxPts = new Pt[sel.Count];
+            Pt[] selPts = new Pt[sel.Count];
             int counter = 0;
             foreach (var i in sel)
             {
-                xxPts[counter] = Pt.of(vertices[i].X, vertices[i].Y, vertices[i].Z);
+                selPts[counter] = Pt.of(vertices[i].X, vertices[i].Y, vertices[i].Z);
                 // Keeps the index into vertices so sorted results can be mapped back to the mesh.
-                xxPts[counter].SelectedID = i;
+                selPts[counter].SelectedID = i;
                 counter++;
             }
 
@@ -227,15 +227,15 @@ namespace VertexShow
             Order zord = new Order(Vec.K, o);
             for (int i = 0; i < sel.Count; i++)
             {
-                xPts[i] = Pt.of(pp.dot(xxPts[i].minus(o)),
-                                      qq.dot(xxPts[i].minus(o)),
-                                              nn.dot(xxPts[i].minus(o)));
+                xPts[i] = Pt.of(pp.dot(selPts[i].minus(o)),
+                                      qq.dot(selPts[i].minus(o)),
+                                              nn.dot(selPts[i].minus(o)));
 
                 // getKey leaves its in-plane coordinates in zord.x and zord.y. Copying them right
                 // after the call makes each point carry the same x and y its key was built from. z
                 // stays the component along the unit normal.
                 xPts[i].sortkey = zord.getKey(xPts[i]);
-                xPts[i].SelectedID = xxPts[i].SelectedID;
+                xPts[i].SelectedID = selPts[i].SelectedID;
                 xPts[i].x = zord.x;
                 xPts[i].y = zord.y;
             }

@@ -272,16 +272,16 @@ namespace VertexShow
         /// </summary>
         public Vector3 Normal(ref List<Vertex> verts, bool normalize)
         {
-            Vector3 v0, v1;
+            Vector3 v0, v2;
             Vertex V0 = verts[P0];
             Vertex V1 = verts[P1];
             Vertex V2 = verts[P2];
             // the correct way of computing surface normals
             v0 = new Vector3(V0.X, V0.Y, V0.Z);
-            Vector3 A= new Vector3(V1.X, V1.Y, V1.Z);
-            v1 = new Vector3(V2.X, V2.Y, V2.Z);
+            Vector3 v1= new Vector3(V1.X, V1.Y, V1.Z);
+            v2 = new Vector3(V2.X, V2.Y, V2.Z);
            // When normalize is false, the length is twice the triangle's area.
-           Vector3 N = Vector3.Cross(A - v0, v1 - v0);
+           Vector3 N = Vector3.Cross(v1 - v0, v2 - v0);
             if (normalize == true)
             {
                 N.Normalize();

@@ -22,7 +22,7 @@ namespace VertexShow
             if (polytriangles.Count > 0)
             {
                 int st = vertices.Count;
-                int startaddingtrioangles = triangles.Count;
+                int firstNewFace = triangles.Count;
                 selectedFaces.Clear();
                 int cnt = 0;
                 foreach (Triangle t in polytriangles)
@@ -34,7 +34,7 @@ namespace VertexShow
                     t.P2 = t.P2 + st;
                     t.Selected = true;
                     t.GroupName = p.Name;
-                    selectedFaces.Add(startaddingtrioangles + cnt++);
+                    selectedFaces.Add(firstNewFace + cnt++);
                 }
                 vertices.AddRange(polyvertices);
                 triangles.AddRange(polytriangles);

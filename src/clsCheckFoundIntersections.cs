@@ -8,8 +8,8 @@ namespace VertexShow
     {
       public struct dta
         {
-            public int x;
-            public int i;
+            public int count;
+            public int value;
         }
         /// <summary>
         /// dtalist gets one entry per distinct value with its count, ordered by value descending.
@@ -26,28 +26,28 @@ namespace VertexShow
                     numbersUnique.Add(i);
                 }
             }
-            int k = 0;
-            int inext = 0;
-            bool a0 = false;
+            int maxCount = 0;
+            int mostFrequent = 0;
+            bool zeroLeads = false;
             dtalist = new List<dta>();
             foreach (int i in numbersUnique)
             {
                 dta dtaitem = default(dta);
                
-                dtaitem.x = ilst.Count(n => n == i);
-                dtaitem.i = i;
+                dtaitem.count = ilst.Count(n => n == i);
+                dtaitem.value = i;
                 dtalist.Add(dtaitem);
-                if (dtaitem.x > k) { k = dtaitem.x; inext = i; if (i == 0) a0 = true; }
+                if (dtaitem.count > maxCount) { maxCount = dtaitem.count; mostFrequent = i; if (i == 0) zeroLeads = true; }
             }
             dtalist.Sort(SortDta);
 
-            if (a0)
+            if (zeroLeads)
             {
                 inside = false;
             }
             else
             {
-                if (inext % 2 == 0)
+                if (mostFrequent % 2 == 0)
                 {
                     inside = false;
                 }
@@ -60,7 +60,7 @@ namespace VertexShow
         static private int SortDta(dta a ,dta b)
         {
             // b before a gives descending order.
-            return b.i.CompareTo(a.i);
+            return b.value.CompareTo(a.value);
         }
         
     }

@@ -82,7 +82,7 @@ namespace VertexShow
 
             // Faces added from here on are the extruded copies. This index marks where they begin
             // in faces.
-            int lastFace = faces.Count;
+            int firstNewFace = faces.Count;
 
 
             Vertex vCenterSphere = null;
@@ -196,7 +196,7 @@ namespace VertexShow
 
 
             List<int> NewFacesIndexes = new List<int>();
-            for (int i = lastFace; i < faces.Count; i++)
+            for (int i = firstNewFace; i < faces.Count; i++)
                 NewFacesIndexes.Add(i);
 
             List<Edge> EdgesA = FindEdges(faces, verts, FacesToExtrude);

@@ -23,8 +23,8 @@ namespace VertexShow
             // them back by reversing vertex order.
             if (DeletedFaces == null)
             {
-                foreach (var triangel in SelectedFaces)
-                    triangles[triangel].ReverseVertexOrder();
+                foreach (var index in SelectedFaces)
+                    triangles[index].ReverseVertexOrder();
             }
             else
 
