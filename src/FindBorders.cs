@@ -89,7 +89,7 @@ namespace VertexShow
         /// (P2,P0) for n=2, matched against any edge of t in either direction. tx must be selected
         /// and a different object. Example: tx=(1,2,3), t=(2,1,7), n=0 gives true.
         /// </summary>
-        public static bool Test0(Triangle tx, Triangle t, int n)
+        public static bool SharesEdge(Triangle tx, Triangle t, int n)
         {
             bool ret = false;
             switch (n)
@@ -133,9 +133,9 @@ namespace VertexShow
 
             return ret;
         }
-        private static List<Triangle> TestA(Triangle t, int n)
+        private static List<Triangle> NeighboursOnEdge(Triangle t, int n)
         {
-            return triangles.FindAll(tx => Test0(tx, t, n));
+            return triangles.FindAll(tx => SharesEdge(tx, t, n));
         }
         
         /// <summary>
@@ -146,29 +146,29 @@ namespace VertexShow
         private static bool IsBorderTriangle(Triangle t)
         {
             List<int> ids = new List<int>();
-            List<Triangle> t0 = TestA(t, 0);
-            List<Triangle> t1 = TestA(t, 1);
-            List<Triangle> t2 = TestA(t, 2);
+            List<Triangle> t0 = NeighboursOnEdge(t, 0);
+            List<Triangle> t1 = NeighboursOnEdge(t, 1);
+            List<Triangle> t2 = NeighboursOnEdge(t, 2);
 
-            List<Triangle> t3 = new List<Triangle>();
+            List<Triangle> neighbours = new List<Triangle>();
 
             foreach (Triangle tx in t0)
-                t3.Add(tx);
+                neighbours.Add(tx);
             foreach (Triangle tx in t1)
-                if (t3.IndexOf(tx) == -1)
-                    t3.Add(tx);
+                if (neighbours.IndexOf(tx) == -1)
+                    neighbours.Add(tx);
             foreach (Triangle tx in t2)
-                if (t3.IndexOf(tx) == -1)
-                    t3.Add(tx);
+                if (neighbours.IndexOf(tx) == -1)
+                    neighbours.Add(tx);
 
 
 
-            if (t3.Count < 3)
+            if (neighbours.Count < 3)
             {
                 // This is assigned before the result is known, but the caller reads curTriangle
                 // only after a true result.
                 curTriangle = t;
-                foreach (Triangle tx in t3)
+                foreach (Triangle tx in neighbours)
                 {
                     if (ids.IndexOf(tx.P0) == -1)
                         ids.Add(tx.P0);
@@ -178,15 +178,15 @@ namespace VertexShow
                         ids.Add(tx.P2);
                 }
                 // With no selected neighbour every edge is open, and the walk starts on P0-P1.
-                if (t3.Count == 0)
+                if (neighbours.Count == 0)
                 {
                     form1.DisplayLine(t.P0, t.P1);
                     VIDStart = t.P0;
                     VIDEnd = t.P1;
                 }
-                if (t3.Count > 0)
+                if (neighbours.Count > 0)
                 {
-                    string s = FindEdge(t3, t);
+                    string s = FindEdge(neighbours, t);
                     // Codes are matched exactly. A code that appears in no branch leaves VIDStart
                     // and VIDEnd as they were. One example is a three-neighbour string, which
                     // can't reach here because of the count check.
@@ -274,28 +274,28 @@ namespace VertexShow
 
 
             }
-            return t3.Count < 3;
+            return neighbours.Count < 3;
         }
 
         /// <summary>
         /// Concatenates, per neighbour in order, which edges of t ("t0", "t1", "t2") that neighbour
         /// shares. Example: neighbour A on edge 0, then B on edge 1, gives "t0t1".
         /// </summary>
-        private static string FindEdge(List<Triangle> ret, Triangle t)
+        private static string FindEdge(List<Triangle> neighbours, Triangle t)
         {
             string s = "";
-            for (int i = 0; i < ret.Count; i++)
+            for (int i = 0; i < neighbours.Count; i++)
             {
-                Triangle tx = ret[i];
+                Triangle tx = neighbours[i];
                 form1.DisplayVertex(tx.P0, Brushes.Yellow);
                 form1.DisplayVertex(tx.P1, Brushes.Yellow);
                 form1.DisplayVertex(tx.P2, Brushes.Yellow);
 
                 // The arguments are swapped here, so the selection test applies to t, not tx. If t
                 // is unselected, s stays empty.
-                bool c0 = FindBorders.Test0(t, tx, 0);
-                bool c1 = FindBorders.Test0(t, tx, 1);
-                bool c2 = FindBorders.Test0(t, tx, 2);
+                bool c0 = FindBorders.SharesEdge(t, tx, 0);
+                bool c1 = FindBorders.SharesEdge(t, tx, 1);
+                bool c2 = FindBorders.SharesEdge(t, tx, 2);
 
 
                 if (c0) s += "t0";
@@ -321,7 +321,7 @@ namespace VertexShow
 
         private static bool IsNeighbour(Triangle tx, Triangle t)
         {
-            return Test0(tx, t, 0) || Test0(tx, t, 1) || Test0(tx, t, 2);
+            return SharesEdge(tx, t, 0) || SharesEdge(tx, t, 1) || SharesEdge(tx, t, 2);
         }
         private static Triangle FindNextTriangle(List<Triangle> lst, Triangle t)
         {
@@ -355,7 +355,7 @@ namespace VertexShow
         }
         private static bool HasCommonEdge(Triangle t1, Triangle t2)
         {
-            return Test0(t1, t2, 0) || Test0(t1, t2, 1) || Test0(t1, t2, 2);
+            return SharesEdge(t1, t2, 0) || SharesEdge(t1, t2, 1) || SharesEdge(t1, t2, 2);
 
         }
         /// <summary>
@@ -394,9 +394,9 @@ namespace VertexShow
                     showTriangle(ta, Brushes.White, 100);
                     showTriangle(tb, Brushes.Gray, 100);
                     showTriangle(curTriangle, Brushes.Blue, 100);
-                    if (FindBorders.Test0(ta, curTriangle, 0) || FindBorders.Test0(ta, curTriangle, 1) || FindBorders.Test0(ta, curTriangle, 2))
+                    if (FindBorders.SharesEdge(ta, curTriangle, 0) || FindBorders.SharesEdge(ta, curTriangle, 1) || FindBorders.SharesEdge(ta, curTriangle, 2))
                         return tb;
-                    if (FindBorders.Test0(tb, curTriangle, 0) || FindBorders.Test0(tb, curTriangle, 1) || FindBorders.Test0(tb, curTriangle, 2))
+                    if (FindBorders.SharesEdge(tb, curTriangle, 0) || FindBorders.SharesEdge(tb, curTriangle, 1) || FindBorders.SharesEdge(tb, curTriangle, 2))
                         return ta;
                 }
             }
@@ -479,41 +479,41 @@ namespace VertexShow
                 if (ret.P2 == n0)
                     n = ret.P0;
             }
-            else if (FindBorders.Test0(ret, curTriangle, 0))
+            else if (FindBorders.SharesEdge(ret, curTriangle, 0))
                 n = ret.P2;
-            else if (FindBorders.Test0(ret, curTriangle, 1))
+            else if (FindBorders.SharesEdge(ret, curTriangle, 1))
                 n = ret.P0;
-            else if (FindBorders.Test0(ret, curTriangle, 2))
+            else if (FindBorders.SharesEdge(ret, curTriangle, 2))
                 n = ret.P1;
 
             if (n == -1)
             {
                     // A fallback for when ret doesn't touch curTriangle directly. It tries
                     // neighbours of curTriangle, then their neighbours, and the last match wins.
-                    List<Triangle> l = triangles.FindAll(tx => FindBorders.Test0(tx, curTriangle, 0) || FindBorders.Test0(tx, curTriangle, 1) || FindBorders.Test0(tx, curTriangle, 2));
+                    List<Triangle> l = triangles.FindAll(tx => FindBorders.SharesEdge(tx, curTriangle, 0) || FindBorders.SharesEdge(tx, curTriangle, 1) || FindBorders.SharesEdge(tx, curTriangle, 2));
                     foreach (Triangle t in l)
                     {
 
-                        if (FindBorders.Test0(ret, t, 0))
+                        if (FindBorders.SharesEdge(ret, t, 0))
                             n = ret.P2;
-                        else if (FindBorders.Test0(ret, t, 1))
+                        else if (FindBorders.SharesEdge(ret, t, 1))
                             n = ret.P0;
-                        else if (FindBorders.Test0(ret, t, 2))
+                        else if (FindBorders.SharesEdge(ret, t, 2))
                             n = ret.P1;
                     }
                     if (n == -1)
                     {
                        foreach(Triangle tx in l)
                         {
-                            List<Triangle> ts = triangles.FindAll(tt=> FindBorders.Test0(tt, tx, 0) || FindBorders.Test0(tt, tx, 1) || FindBorders.Test0(tt, tx, 2));
+                            List<Triangle> ts = triangles.FindAll(tt=> FindBorders.SharesEdge(tt, tx, 0) || FindBorders.SharesEdge(tt, tx, 1) || FindBorders.SharesEdge(tt, tx, 2));
                             foreach (Triangle t in ts)
                             {
 
-                                if (FindBorders.Test0(ret, t, 0))
+                                if (FindBorders.SharesEdge(ret, t, 0))
                                     n = ret.P2;
-                                else if (FindBorders.Test0(ret, t, 1))
+                                else if (FindBorders.SharesEdge(ret, t, 1))
                                     n = ret.P0;
-                                else if (FindBorders.Test0(ret, t, 2))
+                                else if (FindBorders.SharesEdge(ret, t, 2))
                                     n = ret.P1;
                             }
                         }

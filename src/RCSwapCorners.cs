@@ -365,18 +365,18 @@ namespace VertexShow
         {
             char[] i0 = id0.ToCharArray();
             char[] i1 = id1.ToCharArray();
-            string msg = "";
+            string common = "";
             foreach (char c in i0)
             {
                 foreach(char cx in i1)
                 {
                     if (c == cx)
                     {
-                        msg += cx.ToString();
+                        common += cx.ToString();
                     }
                 }
             }
-            return msg;
+            return common;
         }
         /// <summary>
         /// Checks only b's first three characters against a, so b must be at least three long.
@@ -507,42 +507,42 @@ namespace VertexShow
 
             if (startG )
             {
-                if (TestB(G, fid0, fid1, out x, out y))
+                if (PairOnArea(G, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(O, fid0, fid1, out x, out y))
+                else if (PairOnArea(O, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(B, fid0, fid1, out x, out y))
+                else if (PairOnArea(B, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(R, fid0, fid1, out x, out y))
+                else if (PairOnArea(R, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(Y, fid0, fid1, out x, out y))
+                else if (PairOnArea(Y, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(W, fid0, fid1, out x, out y))
+                else if (PairOnArea(W, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
@@ -553,42 +553,42 @@ namespace VertexShow
             }
             else
             {
-                if (TestB(W, fid0, fid1, out x, out y))
+                if (PairOnArea(W, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(Y, fid0, fid1, out x, out y))
+                else if (PairOnArea(Y, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(R, fid0, fid1, out x, out y))
+                else if (PairOnArea(R, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(B, fid0, fid1, out x, out y))
+                else if (PairOnArea(B, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(O, fid0, fid1, out x, out y))
+                else if (PairOnArea(O, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
 
                     return found;
                 }
-                else if (TestB(G, fid0, fid1, out x, out y))
+                else if (PairOnArea(G, fid0, fid1, out x, out y))
                 {
                     found[0] = x;
                     found[1] = y;
@@ -615,7 +615,7 @@ namespace VertexShow
         /// Tries all nine pairs in a fixed order and reports the first pair where both stickers lie
         /// on testX.
         /// </summary>
-        static bool TestB(int[] testX, int[] fid0, int[] fid1 , out int x, out int y)
+        static bool PairOnArea(int[] testX, int[] fid0, int[] fid1 , out int x, out int y)
         {
          
             if (testX.Contains(fid0[0]) && testX.Contains(fid1[0]))
@@ -853,16 +853,16 @@ namespace VertexShow
             n0 = -1;
             n1 = -1;
 
-            int num = 100;
-            int tmp = 0;
+            int best = 100;
+            int diff = 0;
             for (int i = 0; i < f0.Length ; i++)
             {
                 for (int j = 0; j < f1.Length; j++)
                 {
-                    tmp = Math.Abs(n - Math.Abs(f0[i] - f1[j]));
-                    if (tmp < num)
+                    diff = Math.Abs(n - Math.Abs(f0[i] - f1[j]));
+                    if (diff < best)
                     {
-                        num = tmp;
+                        best = diff;
                         n0 = i;
                         n1 = j;
                     }
@@ -1023,13 +1023,13 @@ namespace VertexShow
         }
 
         /// <summary>
-        /// The break leaves only the inner loop, so later rows can overwrite msg. The result is the
+        /// The break leaves only the inner loop, so later rows can overwrite face. The result is the
         /// face shared by the last matching pair, or an empty string.
         /// </summary>
-        static string test( int[] a , int[] b)
+        static string CommonArea( int[] a , int[] b)
         {
 
-            string msg = "";
+            string face = "";
 
                 //0-1-2
                 //3-4-5
@@ -1049,32 +1049,32 @@ namespace VertexShow
                         
                             if (G.Contains(a[i]) && G.Contains(b[j]))
                             {
-                                msg = "G";
+                                face = "G";
                                 break;
                             }
                             else if (O.Contains(a[i]) && O.Contains(b[j]))
                             {
-                                msg = "O";
+                                face = "O";
                                 break;
                             }
                             else if (B.Contains(a[i]) && B.Contains(b[j]))
                             {
-                                msg = "B";
+                                face = "B";
                                 break;
                             }
                             else if (R.Contains(a[i]) && R.Contains(b[j]))
                             {
-                                msg = "R";
+                                face = "R";
                                 break;
                             }
                             else if (Y.Contains(a[i]) && Y.Contains(b[j]))
                             {
-                                msg = "Y";
+                                face = "Y";
                                 break;
                             } 
                             else if (W.Contains(a[i]) && W.Contains(b[j]))
                             {
-                                msg = "W";
+                                face = "W";
                                 break;
                             }
 
@@ -1083,7 +1083,7 @@ namespace VertexShow
 
 
 
-            return msg;
+            return face;
         }
 
 
@@ -1098,16 +1098,16 @@ namespace VertexShow
             int index0 = -1;
             int index1 = -1;
 
-            int num_ = 100;
-            int tmp = 0;
+            int best = 100;
+            int diff = 0;
             for (int i = 0; i < 3; i++)
             {
                 for (int j = 0; j < 3; j++)
                 {
-                      tmp = Math.Abs(Math.Max(a[i], b[j]) - Math.Min(a[i], b[j]));
-                    if (tmp < num_)
+                      diff = Math.Abs(Math.Max(a[i], b[j]) - Math.Min(a[i], b[j]));
+                    if (diff < best)
                     {
-                        num_ = tmp;
+                        best = diff;
                         index0 = i;
                         index1 = j;
                     }
