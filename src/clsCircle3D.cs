@@ -36,7 +36,7 @@ namespace VertexShow
             // Measured to P1; the centre is equidistant from all three points.
             Radius = Vertex.Distance(Center , new Vertex(P1.X,P1.Y,P1.Z));
         }
-        //REM  Calculates the intersection point of two lines. (Not robust to parallel lines.)
+        // Calculates the intersection point of two lines. (Not robust to parallel lines.)
         private Vector3 IntersectLines(Vector3 p1, Vector3 d1, Vector3 p2, Vector3 d2)
         {
             Vector3 cross = Vector3.Cross(d1, d2);

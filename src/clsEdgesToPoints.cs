@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Triangle = VertexShow.Triangle;
 
 namespace VertexShow
 {
