@@ -505,6 +505,7 @@ namespace VertexShow
                 return;
             }
             undoStack.MyPop().Undo(ref triangles, ref vertices);
+            lines.RemoveAll(l => l.vi0 >= vertices.Count || l.vi1 >= vertices.Count);
             RebuildSelection();
             Refresh();
         }

@@ -181,6 +181,14 @@ namespace VertexShow.Tests
 
                 Assert.Equal(1, Ui.Answer(DialogResult.OK, () => { Select(f, 0, 1); f.Circle3(); }));
                 Assert.Equal(74, f.vertices.Count);
+
+                // A curve pushes no undo step: undoing the polygon under it drops the curve's lines.
+                Ui.Polygon(f, 500, 300, 700, 300, 600, 450);
+                Select(f, 74, 75, 76);
+                f.BezierCurve();
+                f.Undo();
+                Assert.Equal(74, f.vertices.Count);
+                Assert.Equal(70, f.lines.Count);
             }
         }
     }
