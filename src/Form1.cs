@@ -1003,6 +1003,14 @@ namespace VertexShow
         }
 
         /// <summary>
+        /// The n points that Bezier3D fills in.
+        /// </summary>
+        static Vertex[] BlankPoints(int n)
+        {
+            return Enumerable.Range(0, n).Select(k => new Vertex()).ToArray();
+        }
+
+        /// <summary>
         /// A Bezier curve of Value points with the selected vertices as control points.
         /// </summary>
         public void BezierCurve()
@@ -1018,14 +1026,9 @@ namespace VertexShow
             {
                 return;
             }
-            Vertex[] p = new Vertex[Math.Max(2, (int)count)];
-            for (int i = 0; i < p.Length; i++)
-            {
-                p[i] = new Vertex();
-            }
             try
             {
-                AddCurve(new BezierCurve3D().Bezier3D(sel.Select(i => vertices[i]).ToArray(), p), false);
+                AddCurve(new BezierCurve3D().Bezier3D(sel.Select(i => vertices[i]).ToArray(), BlankPoints(Math.Max(2, (int)count))), false);
             }
             catch (Exception ex)
             {
@@ -1054,12 +1057,7 @@ namespace VertexShow
             {
                 int j = (i + 1) % knots.Length;
                 Vertex[] b = { Model(knots[i], depth), Model(first[i], depth), Model(second[j], depth), Model(knots[j], depth) };
-                Vertex[] p = new Vertex[11];
-                for (int k = 0; k < p.Length; k++)
-                {
-                    p[k] = new Vertex();
-                }
-                points.AddRange(bezier.Bezier3D(b, p).Take(10));
+                points.AddRange(bezier.Bezier3D(b, BlankPoints(11)).Take(10));
             }
             AddCurve(points, true);
         }

@@ -18,12 +18,14 @@ namespace CubeXdotNET
                     ecc1 = p;
                 }
             }
-            foreach (int[] c in new[] { new[] { 8, 15, 53 }, new[] { 17, 24, 51 }, new[] { 26, 33, 45 }, new[] { 35, 6, 47 }, new[] { 2, 38, 9 }, new[] { 11, 36, 18 }, new[] { 20, 42, 27 }, new[] { 29, 44, 0 } })
+            // F2LCornerCases lists the corners' stickers three by three.
+            int[] c = Constants.F2LCornerCases;
+            for (int i = 0; i < c.Length; i += 3)
             {
-                string s = new string(new[] { Cube.Cube[c[0]], Cube.Cube[c[1]], Cube.Cube[c[2]] });
+                string s = new string(new[] { Cube.Cube[c[i]], Cube.Cube[c[i + 1]], Cube.Cube[c[i + 2]] });
                 if (s.Contains("g") && s.Contains("o") && s.Contains("w"))
                 {
-                    cc1 = c[s.IndexOf('g')];
+                    cc1 = c[i + s.IndexOf('g')];
                 }
             }
             F2L_GO(Cube);

@@ -103,7 +103,6 @@ namespace VertexShow.Tests
             using (Form1 f = Ui.Start())
             {
                 Ui.Square(f);
-                string start = Mesh(f);
                 f.DeleteFaces();
                 Assert.Empty(f.triangles);
                 f.Undo();
